@@ -53,6 +53,7 @@ public class DailyRewardManager : MonoBehaviour {
 		// The upper bound of Random.Range for ints is exclusive; an empty crystalRewards array
 		// throws here.
 		crystalRewardAmount = crystalRewards[Random.Range(0, crystalRewards.Length)];
+		itemReward = rewardLootTable.Roll();
 		GameObject.FindGameObjectWithTag("UIRoot").GetComponent<UIRootManager>().dailyRewardPanel.GetComponent<DailyRewardPanelHandler>().Initialize (crystalRewardAmount, itemReward, this.gameObject, "OnDailyRewardReceived");
 	
 	}

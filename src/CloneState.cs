@@ -1,0 +1,4 @@
+public enum CloneState {
+    Available,
+    Locked
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Keeps a line's points with a width and a colour each; the mesh is built from them by the
+/// renderer.
+/// </summary>
+public class CustomLineRenderer : MonoBehaviour {
+	public List<Vector3> positions = new List<Vector3>();
+	public List<float> widths = new List<float>();
+	public List<Color> colors = new List<Color>();
+
+	public void SetVertexCount(int count){
+		while(positions.Count > count) positions.RemoveAt(positions.Count - 1);
+		while(widths.Count > count) widths.RemoveAt(widths.Count - 1);
+		while(colors.Count > count) colors.RemoveAt(colors.Count - 1);
+		while(positions.Count < count) positions.Add(Vector3.zero);
+		while(widths.Count < count) widths.Add(1f);
+		while(colors.Count < count) colors.Add(Color.white);
+	}
+
+	public void SetPosition(int index, Vector3 position){
+		positions[index] = position;
+	}
+
+	public void SetWidth(int index, float width){
+		widths[index] = width;
+	}
+
+	// The points up to the one nearest pos take the start colour, the rest the end colour.
+	public void SetColor(Color start, Color end, Vector3 pos){
+		int nearest = 0;
+		for(int i = 1; i < positions.Count; i++){
+			if(Vector3.Distance(positions[i], pos) < Vector3.Distance(positions[nearest], pos)) nearest = i;
+		}
+		for(int i = 0; i < colors.Count; i++){
+			colors[i] = i <= nearest ? start : end;
+		}
+	}
+}

@@ -1,0 +1,5 @@
+public enum EventOptionCheckStat {
+	Strength,
+	Wits,
+	Fate
+}

@@ -1,0 +1,7 @@
+public enum EventState {
+	Question,
+	Testing,
+	Success,
+	Failure,
+	GotAcknowledgement
+}

@@ -1,0 +1,6 @@
+public enum Facing {
+	BackRight,
+	BackLeft,
+	FrontLeft,
+	FrontRight
+}

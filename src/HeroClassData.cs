@@ -1,0 +1,5 @@
+[System.Serializable]
+public class HeroClassData {
+	public int fateBonus;
+	public string gender;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ItemInstance {
+	public ItemData itemData;
+	public int amount;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class NewDataEntryBannerAnimation : MonoBehaviour {
+	public static bool justLeveledUpResearch;
+}

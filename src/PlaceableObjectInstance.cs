@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// An object standing on a map tile.
+public class PlaceableObjectInstance : MonoBehaviour {
+    public TileInstance tile;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// A map tile; the objects standing on it are its children.
+public class TileInstance : MonoBehaviour {
+    public MapCoordinate coordinates;
+}
