@@ -54,9 +54,9 @@ public abstract class BaseCarouselHandler : MonoBehaviour {
         this.panelHandler.UpdateCurrentClone();
     }
 
-    // The clone standing on spot index comes to the centre at once.
+    // The (first) clone standing on spot index comes to the centre at once.
     public void MoveCarouselToIndex(int index) {
-        this.offset += CentreSpot - index;
+        this.offset = CentreSpot - this.clones.FindIndex((c) => c.index == index);
         this.PlaceClones();
         this.panelHandler.UpdateCurrentClone();
     }
