@@ -60,6 +60,7 @@ public class ItemCollectFXLogic : MonoBehaviour {
 	/// </summary>
 	IEnumerator waitUntilFree(Vector3 startPos, bool newItemAnim, bool destinationInScreenSpace) {
 		while (inUse) {yield return null;}
+		gameObject.SetActive(true);
 		StartFX(startPos, newItemAnim, destinationInScreenSpace, startAtHero);
 	}
 	
@@ -73,7 +74,8 @@ public class ItemCollectFXLogic : MonoBehaviour {
 		
 		// A busy instance defers the request instead of dropping it.
 		if (inUse) {
-			StartCoroutine(waitUntilFree(startPos, newItemAnim, destinationInScreenSpace));
+			// The wait runs on the item handler, since this object deactivates when its flight ends.
+			itemHandler.StartCoroutine(waitUntilFree(startPos, newItemAnim, destinationInScreenSpace));
 			return;
 		}
 		inUse = true;
