@@ -49,6 +49,8 @@ public class HubScene {
 		s.uiRootManager.dailyRewardPanel = s.dailyRewardPanel.gameObject;
 		s.uiRootManager.nonEssentialWindows = new GameObject[] { s.dailyRewardPanel.gameObject };
 
+		s.uiRootManager.messageLabel = Child<UILabel>(uiRoot, "Message Label");
+		s.uiRootManager.messageLabel.gameObject.SetActive(false);
 		s.goldLabel = Child<UILabel>(uiRoot, "Scrap Label");
 		s.goldLabel.gameObject.AddComponent<GoldListener>();
 		s.gekkoLabel = Child<UILabel>(uiRoot, "Gekko Label");
