@@ -14,10 +14,7 @@ public class DailyRewardPanelHandler : MonoBehaviour {
 	public void Initialize (int crystals, ItemInstance item, GameObject target, string callback) {
 		gameObject.SetActive(true);
 		crystalLabel.text = crystals.ToString();
-		if(itemSlot != null) {
-			if(item != null) itemSlot.UpdateItem(item);
-			else itemSlot.SetEmptySlot();
-		}
+		itemSlot.UpdateItem(item);
 		this.target = target;
 		this.callback = callback;
 	}

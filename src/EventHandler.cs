@@ -23,7 +23,7 @@ public class EventHandler : MonoBehaviour {
 			EventState previous = state;
 			state = value;
 			foreach(GameObject listener in uiListeners){
-				if(listener != null) listener.SendMessage("OnEventStateChange", SendMessageOptions.DontRequireReceiver);
+				listener.SendMessage("OnEventStateChange", SendMessageOptions.DontRequireReceiver);
 			}
 
 			if(value != EventState.GotAcknowledgement) return;

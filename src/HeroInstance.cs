@@ -75,7 +75,7 @@ public class HeroInstance : MovingObject {
 	public void AddToInventory (ItemInstance item, bool stack) {
 		ItemInstance held = null;
 		if(stack && item.itemData != null && item.itemData.canBeStacked) {
-			held = inventory.Find(it => it != null && it.itemData != null && it.itemData.refID == item.itemData.refID);
+			held = inventory.Find(it => it.itemData.refID == item.itemData.refID);
 		}
 		if(held != null) held.amount += item.amount;
 		else inventory.Add(item);
@@ -95,14 +95,14 @@ public class HeroInstance : MovingObject {
 
 	int EquipmentBonus (System.Func<ItemData, int> bonus) {
 		int sum = 0;
-		if(weapon != null && weapon.itemData != null) sum += bonus(weapon.itemData);
-		if(armor != null && armor.itemData != null) sum += bonus(armor.itemData);
+		if(weapon.itemData != null) sum += bonus(weapon.itemData);
+		if(armor.itemData != null) sum += bonus(armor.itemData);
 		return sum;
 	}
 
 	void TellListeners (string message) {
 		foreach(GameObject listener in listeners.ToArray()) {
-			if(listener != null) listener.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+			listener.SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -6,7 +6,6 @@ public class ItemInfoWindowHandler : MonoBehaviour {
 	public UILabel nameLabel;
 
 	private void SetSelectedItem(ItemInstance item){
-		if(item == null || item.itemData == null) return;
 		nameLabel.text = item.itemData.itemName;
 	}
 

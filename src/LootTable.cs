@@ -10,19 +10,17 @@ public class LootTable {
 	public List<InventionTableElement> elements = new List<InventionTableElement>();
 
 	/// <summary>
-	/// A new item picked by weight, or null when the table is empty or has no weight.
+	/// A new item picked by weight, or null when the table is empty.
 	/// </summary>
 	public ItemInstance Roll () {
-		if(elements == null) return null;
 		int total = 0;
 		foreach(InventionTableElement element in elements) {
-			if(element != null && element.weight > 0) total += element.weight;
+			total += element.weight;
 		}
 		if(total <= 0) return null;
 
 		int pick = Random.Range(0, total);
 		foreach(InventionTableElement element in elements) {
-			if(element == null || element.weight <= 0) continue;
 			pick -= element.weight;
 			if(pick < 0) {
 				ItemInstance item = new ItemInstance();

@@ -14,9 +14,7 @@ public class MetaGameData : MonoBehaviour {
 	public void SaveMetaInventory () {
 		List<string> entries = new List<string>();
 		foreach(ItemInstance item in metaInventory) {
-			if(item != null && item.itemData != null) {
-				entries.Add(item.itemData.refID + ":" + item.amount);
-			}
+			entries.Add(item.itemData.refID + ":" + item.amount);
 		}
 		PlayerPrefs.SetString("metaInventory", string.Join(";", entries.ToArray()));
 	}

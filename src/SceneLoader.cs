@@ -28,10 +28,8 @@ public class SceneLoader : MonoBehaviour {
 	/// </summary>
 	public void SaveDataLog (string fileName) {
 		List<string> entries = new List<string>();
-		if(DataLogManager.companionsList != null) {
-			foreach(DataLogEntry entry in DataLogManager.companionsList) {
-				entries.Add(entry.refID + ":" + entry.status);
-			}
+		foreach(DataLogEntry entry in DataLogManager.companionsList) {
+			entries.Add(entry.refID + ":" + entry.status);
 		}
 		PlayerPrefs.SetString(fileName, string.Join(";", entries.ToArray()));
 	}

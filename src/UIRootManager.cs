@@ -19,9 +19,8 @@ public class UIRootManager : MonoBehaviour {
 	}
 
 	public void CloseNonEssentialUI () {
-		if(nonEssentialWindows == null) return;
 		foreach(GameObject window in nonEssentialWindows) {
-			if(window != null) window.SetActive(false);
+			window.SetActive(false);
 		}
 	}
 
