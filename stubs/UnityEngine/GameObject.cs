@@ -48,11 +48,6 @@ namespace UnityEngine {
 			foreach (Component c in components) if (c is T t) return t;
 			return default(T);
 		}
-		public T[] GetComponents<T>() {
-			var l = new List<T>();
-			foreach (Component c in components) if (c is T t) l.Add(t);
-			return l.ToArray();
-		}
 		public T GetComponentInChildren<T>() {
 			T r = GetComponent<T>();
 			if (r != null) return r;
@@ -60,18 +55,10 @@ namespace UnityEngine {
 				if (ch.go.active && (r = ch.go.GetComponentInChildren<T>()) != null) return r;
 			return default(T);
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
-			var l = new List<T>();
-			var all = new List<GameObject>();
-			Collect(all, !includeInactive);
-			foreach (GameObject g in all) l.AddRange(g.GetComponents<T>());
-			return l.ToArray();
-		}
 
-		internal void Collect(List<GameObject> list, bool activeOnly = false) {
-			if (activeOnly && !active) return;
+		internal void Collect(List<GameObject> list) {
 			list.Add(this);
-			foreach (Transform ch in transform.children) ch.go.Collect(list, activeOnly);
+			foreach (Transform ch in transform.children) ch.go.Collect(list);
 		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -85,22 +72,11 @@ namespace UnityEngine {
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			Require(Deliver(methodName, value), methodName, options);
 		}
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) {
 			bool got = false;
 			for (Transform t = transform; !ReferenceEquals(t, null); t = t.parentT) got |= t.go.Deliver(methodName, value);
 			Require(got, methodName, options);
 		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			bool got = false;
-			var all = new List<GameObject>();
-			Collect(all, true);
-			foreach (GameObject g in all) got |= g.Deliver(methodName, value);
-			Require(got, methodName, options);
-		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
 		static void Require(bool got, string methodName, SendMessageOptions options) {
 			if (!got && options == SendMessageOptions.RequireReceiver)

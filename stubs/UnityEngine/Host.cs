@@ -127,7 +127,6 @@ namespace UnityEngine {
 	public static class Debug {
 		public static List<string> messages = new List<string>();
 		public static void Log(object message) { messages.Add(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
 		public static void LogError(object message) { Log(message); }
 	}
 

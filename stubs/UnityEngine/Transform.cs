@@ -25,8 +25,6 @@ namespace UnityEngine {
 			get { return parentT; }
 			set {
 				if (ReferenceEquals(value, parentT)) return;
-				for (Transform q = value; !ReferenceEquals(q, null); q = q.parentT)
-					if (ReferenceEquals(q, this)) throw new System.InvalidOperationException("A transform can't be its own ancestor.");
 				Vector3 world = position;
 				if (!ReferenceEquals(parentT, null)) parentT.children.Remove(this);
 				parentT = value;
