@@ -11,12 +11,14 @@ public class CustomLineRenderer : MonoBehaviour {
 	public List<Color> colors = new List<Color>();
 
 	public void SetVertexCount(int count){
-		while(positions.Count > count) positions.RemoveAt(positions.Count - 1);
-		while(widths.Count > count) widths.RemoveAt(widths.Count - 1);
-		while(colors.Count > count) colors.RemoveAt(colors.Count - 1);
-		while(positions.Count < count) positions.Add(Vector3.zero);
-		while(widths.Count < count) widths.Add(1f);
-		while(colors.Count < count) colors.Add(Color.white);
+		Resize(positions, count, Vector3.zero);
+		Resize(widths, count, 1f);
+		Resize(colors, count, Color.white);
+	}
+
+	static void Resize<T>(List<T> list, int count, T value){
+		if(list.Count > count) list.RemoveRange(count, list.Count - count);
+		while(list.Count < count) list.Add(value);
 	}
 
 	public void SetPosition(int index, Vector3 position){
