@@ -5,8 +5,9 @@ public class ItemInfoWindowHandler : MonoBehaviour {
 	public bool isOver;
 	public UILabel nameLabel;
 
+	// A slot showing a stat change holds no item: the name is then empty.
 	private void SetSelectedItem(ItemInstance item){
-		nameLabel.text = item.itemData.itemName;
+		nameLabel.text = item != null ? item.itemData.itemName : "";
 	}
 
 	private void OnHover(bool over){

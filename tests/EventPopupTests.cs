@@ -89,6 +89,9 @@ public class EventPopupTests {
 		Play.Frames(1);
 		Assert.False(i.gameObject.activeSelf);
 		Assert.Equal(0.6f, r.background.alpha);
+		w.rewardObjects[1].SendMessage("OnHover", true);
+		Assert.True(i.gameObject.activeSelf);
+		Assert.Equal("", i.nameLabel.text);
 	}
 
 	static void Run(int opt, int diff) {
