@@ -49,7 +49,7 @@ public class DialogueHandler : MonoBehaviour {
 		float resolutionAdjustment = (float)uiRoot.manualHeight/(float)Screen.height;
 		
 		Vector3 newPos = new Vector3((targetTransform.position.x - heroTransform.position.x) * resolutionAdjustment, (targetTransform.position.y - heroTransform.position.y) * resolutionAdjustment + 200f, thisTransform.localPosition.z);
-		if(newPos != targetTransform.localPosition) {
+		if(newPos != thisTransform.localPosition) {
 			thisTransform.localPosition = newPos;
 		}
 	}

@@ -279,10 +279,12 @@ public class EventWindowsHandler : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Undoes everything the test animations moved or faded, so the next test starts from the
-	/// captured layout.
+	/// Stops the test animations and undoes everything they moved or faded, so the next test
+	/// starts from the captured layout.
 	/// </summary>
 	public void TestButtonClicked(){
+		StopAllCoroutines();
+		AudioManager.TriggerEvent ( "Stop_UIStatCheck" );
 		testObject.SetActive(false);
 		
 		foreach(UILabel label in fateLabels){

@@ -55,29 +55,26 @@ public class ItemCollectFXLogic : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Polls each frame until the running sequence ends, then replays the deferred call.
-	/// startAtHero is read from the field at that moment, so a later StartFX call can change it.
+	/// Polls each frame until the running sequence ends, then replays the deferred call with its
+	/// own arguments.
 	/// </summary>
-	IEnumerator waitUntilFree(Vector3 startPos, bool newItemAnim, bool destinationInScreenSpace) {
+	IEnumerator waitUntilFree(Vector3 startPos, bool newItemAnim, bool destinationInScreenSpace, bool _startAtHero) {
 		while (inUse) {yield return null;}
 		gameObject.SetActive(true);
-		StartFX(startPos, newItemAnim, destinationInScreenSpace, startAtHero);
+		StartFX(startPos, newItemAnim, destinationInScreenSpace, _startAtHero);
 	}
 	
 	/**
 	 * Start the FX with given startPosition and setup via external script
 	 */
 	public void StartFX(Vector3 startPos, bool newItemAnim = false, bool destinationInScreenSpace = true, bool _startAtHero = false) {
-		// This is set before the busy check, so a deferred request also overwrites the value used
-		// by the sequence already running.
-		startAtHero = _startAtHero;
-		
 		// A busy instance defers the request instead of dropping it.
 		if (inUse) {
 			// The wait runs on the item handler, since this object deactivates when its flight ends.
-			itemHandler.StartCoroutine(waitUntilFree(startPos, newItemAnim, destinationInScreenSpace));
+			itemHandler.StartCoroutine(waitUntilFree(startPos, newItemAnim, destinationInScreenSpace, _startAtHero));
 			return;
 		}
+		startAtHero = _startAtHero;
 		inUse = true;
 		
 		startPosition = new Vector3(startPos.x, startPos.y, -20);

@@ -69,7 +69,7 @@ public class PetCloneCarouselHandler : BaseCarouselHandler {
             }
         }
 
-        if (this.startClone != null) {
+        if (this.startClone == null) {
             this.startClone = this.clones[0];
         }
     }

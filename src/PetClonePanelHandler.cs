@@ -113,7 +113,9 @@ public class PetClonePanelHandler : BaseClonePanelHandler {
 
         //Get the new pet item if the hero has enough Crystal
         if (this.hero.Crystal >= pet.petCost) {
-            ItemInstance petItem = pet.GetComponent<EnemyInstance>().followerSpawnItem;
+            // A copy, so that the stacks it joins never change the prefab's own item.
+            ItemInstance spawnItem = pet.GetComponent<EnemyInstance>().followerSpawnItem;
+            ItemInstance petItem = new ItemInstance { itemData = spawnItem.itemData, amount = spawnItem.amount };
 
             //set the amount to 1 if it's 0 (prevent error) 
             if (petItem.amount <= 0) {

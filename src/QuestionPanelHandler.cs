@@ -49,7 +49,7 @@ public class QuestionPanelHandler : MonoBehaviour
     }
 
     private void OnYesClick() {
-        Debug.Log(src.name + ", " + callbackFunction);
+        Debug.Log((src != null ? src.name : "") + ", " + callbackFunction);
         // The callback receives true for Yes and false for No. src is activated first if it is
         // inactive.
         if (src != null && callbackFunction != String.Empty) {

@@ -41,6 +41,7 @@ public class ResearchLevelBar : MonoBehaviour
             // After the first level the bar starts from zero XP and the previous-XP bar is hidden.
             if (i > this.hero.startingResearchLevel) {
                 startingXP = 0;
+                startXPBarRatio = minFillAmount;
                 this.prevXPBar.gameObject.SetActive(false);
             }
             else {

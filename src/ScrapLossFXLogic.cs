@@ -54,8 +54,9 @@ public class ScrapLossFXLogic : MonoBehaviour {
 		if (t < 1) {
 			t += Time.deltaTime/duration;
 			
-			// Recomputed each frame from destinationObject's current position.
-			endPosition = new Vector3(destinationObject.transform.position.x, destinationObject.transform.position.y-1000, destinationObject.transform.position.z);
+			// Recomputed each frame from destinationObject's current position, in UIRoot units like
+			// the start.
+			endPosition = destinationObject.transform.position/GameObject.FindGameObjectWithTag("UIRoot").transform.localScale.x - new Vector3(0,1000,0);
 			
 			thisTransform.localPosition = Vector3.Lerp(startPosition, endPosition, t);
 		} else {

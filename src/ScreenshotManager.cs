@@ -94,8 +94,12 @@ public class ScreenshotManager : MonoBehaviour {
         Object.Destroy(_GUITexCombiner);
         Object.Destroy(_TCam);
         _targetTex.Release();
+        _tempTex.Release();
+        Object.Destroy(_targetTex);
+        Object.Destroy(_tempTex);
 
         byte[] bytes = _newTex.EncodeToPNG();
+        Object.Destroy(_newTex);
         string filename = "Screenshot";
     }
 

@@ -225,8 +225,8 @@ public class TeleportLogic : MonoBehaviour{
             socialManager.ReportAchievement(newCounter / 10, "achv_teleport_1000");
             // Unlocks on the 100th use.
             socialManager.ReportAchievement(newCounter, "achv_teleport_100");
-            // 10 uses × 10 = 100, so this unlocks on the 10th use.
-            socialManager.ReportAchievement(newCounter * 10, "achv_teleport_20");
+            // 20 uses × 5 = 100, so this unlocks on the 20th use.
+            socialManager.ReportAchievement(newCounter * 5, "achv_teleport_20");
         }
     }
 

@@ -32,7 +32,8 @@ public class TrainingSpawner : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("Hero").GetComponent<MovingObject>().Stop();
 
             // The lookup is cached after the first interaction. GameObject.Find only returns
-            // active objects, so levelUpPanel stays null while the panel is inactive.
+            // active objects, so levelUpPanel stays null while the panel is inactive, and no
+            // window opens until the panel is active again.
             if (levelUpPanel == null) {
                 GameObject levelUpPanelObj = GameObject.Find("Level Up Panel");
                 if (levelUpPanelObj != null) {
@@ -40,7 +41,7 @@ public class TrainingSpawner : MonoBehaviour {
                 }
             }
 
-            levelUpPanel.ShowLevelUpWindow();
+            if (levelUpPanel != null) levelUpPanel.ShowLevelUpWindow();
 		}
 	}
 }

@@ -55,12 +55,12 @@ public class UIFXHandler : MonoBehaviour {
 		// pool has fewer free slots.
 		int offset = 0;
 		for (int i=0; i<gekkoCollectFX.Length; i++) {
+			if (offset >= times) break;
+			
 			if (gekkoCollectFX[i].transform.gameObject.activeSelf == false) {
 				StartCoroutine(showGekko(offset * 0.2f, new Vector3(0,0,-20), true));
 				offset++;
 			}
-			
-			if (offset >= times) break;
 		}
 	}
 	
@@ -111,12 +111,12 @@ public class UIFXHandler : MonoBehaviour {
 	public void CollectCrystalFromGround(int times) {
 		int offset = 0;
 		for (int i=0; i<crystalCollectFX.Length; i++) {
+			if (offset >= times) break;
+			
 			if (crystalCollectFX[i].transform.gameObject.activeSelf == false) {
 				StartCoroutine(showCrystal(offset * 0.2f, new Vector3(0,0,-20), true));
 				offset++;
 			}
-			
-			if (offset >= times) break;
 		}
 	}
 	

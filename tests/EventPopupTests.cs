@@ -59,6 +59,17 @@ public class EventPopupTests {
 	}
 
 	[Fact]
+	public void NextDuringRollStopsAnimations() {
+		Open(0, 0);
+		w.SendMessage("Option1");
+		Play.Frames(3);
+		w.SendMessage("TestButtonClicked");
+		Play.Seconds(2.5f);
+		Assert.False(w.skillObject.activeSelf || w.fateObject.activeSelf);
+		Assert.Equal(new Vector3(-60, 0, 0), w.skillObject.transform.localPosition);
+	}
+
+	[Fact]
 	public void Close() {
 		Run(1, 0);
 		w.SendMessage("TestButtonClicked");

@@ -105,11 +105,11 @@ public class FxTests {
 		fx.UseItem(1, new Vector3(100, 50, 0), Vector3.one, ear.gameObject);
 		At(u, 110, 870, 0);
 		Assert.Equal("bombIcon", u.sprite.CurrentSprite.name);
-		Play.Frames(15);
+		Play.Frames(21);
 		float a = u.sprite.color.a;
 		Assert.InRange(a, .4f, .6f);
 		Assert.Equal(870 - 600 * a, u.transform.localPosition.y, 1);
-		Play.Frames(17);
+		Play.Frames(23);
 		At(u, 110, 270, 0);
 		Assert.False(u.gameObject.activeSelf);
 		Assert.Equal(new object[] { 1 }, ear.got);

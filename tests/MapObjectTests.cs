@@ -22,7 +22,7 @@ public class MapObjectTests {
 		Assert.Equal(1, PlayerPrefs.GetInt("teleportCounter"));
 		Assert.Equal(1, SteamUserStats.stats["teleporters_used"]);
 		Assert.False(SteamUserStats.achievements.ContainsKey("achv_teleport_20"));
-		PlayerPrefs.SetInt("teleportCounter", 9);
+		PlayerPrefs.SetInt("teleportCounter", 19);
 		Go();
 		Click("OnYesClick");
 		Assert.True(SteamUserStats.achievements.ContainsKey("achv_teleport_20"));
@@ -94,6 +94,7 @@ public class MapObjectTests {
 		sp = Play.Add<TrainingSpawner>("Spawner");
 		var off = Panel();
 		off.gameObject.SetActive(false);
+		sp.OnInteract(s.hero.gameObject);
 		var on = Panel();
 		Play.Frames(1);
 		sp.OnInteract(new GameObject("Enemy"));
@@ -119,6 +120,9 @@ public class MapObjectTests {
 			Assert.Equal(keep && c == "OnYesClick", Lock);
 		}
 		Assert.Equal(new[] { true, true, false, false }, r.a);
+		s.uiRootManager.ShowQuestion(null, "", "question_exitlevel");
+		Click("OnYesClick");
+		Assert.False(W.activeSelf || Lock);
 	}
 
 	[Fact]

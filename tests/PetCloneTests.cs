@@ -36,8 +36,8 @@ public class PetCloneTests {
 	public void Buy() {
 		S(10);
 		Go();
-		Assert.Equal(1, It().amount);
-		Assert.Same(It(), H.hero.inventory.Single());
+		var got = H.hero.inventory.Single();
+		Assert.Equal((It().itemData, 1, 0), (got.itemData, got.amount, It().amount));
 		Assert.Equal(0, H.hero.Crystal);
 		Assert.False(W.activeSelf);
 	}
@@ -46,8 +46,7 @@ public class PetCloneTests {
 	public void BuyIntoMeta() {
 		S(30);
 		H.hero.inventory.Add(new ItemInstance());
-		var h2 = new ItemInstance { itemData = new ItemData { refID = "f2" }, amount = 2 };
-		var meta = H.metaGameData.metaInventory; meta.Add(h2);
+		var meta = H.metaGameData.metaInventory;
 		It().itemData.canBeStacked = true;
 		var h = Play.Add<UIFXHandler>("UIFXHandler");
 		var fx = Play.Add<ItemCollectFXLogic>("FX", h.gameObject);
@@ -61,16 +60,18 @@ public class PetCloneTests {
 		fx.gameObject.SetActive(false);
 		var kit = N("Survival Kit Access", N("Tile", N("Map", null)));
 		Go();
-		Assert.Equal(3, h2.amount);
 		Assert.Equal(20, H.hero.Crystal);
 		Assert.False(W.activeSelf);
 		Assert.Equal(new Vector3(30, 40, -20), fx.startPosition);
 		Assert.Same(kit, fx.destinationObject);
+		W.SetActive(true);
+		Go();
+		Assert.Equal((1, 2, 0), (meta.Count, meta[0].amount, It().amount));
 		It().itemData.canBeStacked = false;
 		W.SetActive(true);
 		Go();
-		Assert.Equal(new[] { It(), h2 }, meta);
-		Assert.Equal(10, H.hero.Crystal);
+		Assert.Equal("1 2", J(meta.Select(m => m.amount)));
+		Assert.Equal(0, H.hero.Crystal);
 	}
 
 	[Fact]
@@ -146,7 +147,7 @@ public class PetCloneTests {
 		P.goButtonPanel = Play.Add<UIPanel>("Go", p);
 		(P.goButton = P.goButtonPanel.gameObject).AddComponent<Collider>();
 		P.cloneCarousel = C = Play.Add<PetCloneCarouselHandler>("Carousel", p);
-		C.petPrefab = pc.gameObject; C.startClone = pc; C.offset = 4; C.panelHandler = P;
+		C.petPrefab = pc.gameObject; C.offset = 4; C.panelHandler = P;
 		for (int i = 0; i < 9; i++) C.spots.Add(new CloneTweenData { position = new Vector3(100 * i, 0, 0), scale = Vector3.one, cloneColor = new Color(1, 1, 1, 1 - Mathf.Abs(i - 4) * .1f) });
 		P.Initialize();
 		if (o) W.SetActive(true);
