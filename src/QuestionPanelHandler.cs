@@ -15,9 +15,6 @@ public class QuestionPanelHandler : MonoBehaviour
 
     bool keepTurnLocked = false;
 
-    public QuestionPanelHandler() {
-    }
-
     public void ShowQuestion(GameObject src, string callbackFunction, string question) {
         this.ShowQuestion(src, callbackFunction, question, false);
     }

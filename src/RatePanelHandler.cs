@@ -6,9 +6,6 @@ public class RatePanelHandler : MonoBehaviour
 
     public int distance = 3;
 
-    public RatePanelHandler() {
-    }
-
     private void OnEnable() {
         this.label.text = Localization.instance.Get("ratepanel_appstore");
     }

@@ -7,9 +7,6 @@ public class SetRarityStars : MonoBehaviour {
 
     private int rarityLevel = 1;
 
-    public SetRarityStars() {
-    }
-
     public void SetRarityLevel(int level) {
         // Needs at least 5 sprites. The first `level` stars are full and the rest dimmed to 0.2. 0
         // dims all, and 5 or more lights all.
