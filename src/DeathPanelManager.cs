@@ -85,7 +85,7 @@ public class DeathPanelManager : MonoBehaviour {
 		break;
 		}
 		
-		string hName = hero.GetComponent<HeroInstance>().heroName;
+		string hName = hero.heroName;
 		fullSentence = Localization.instance.Get("death_obituary");
 		Debug.Log (fullSentence);
 		// Remove takes out only the first null entry. The loop below also skips null entries and

@@ -210,9 +210,8 @@ public class ItemCollectFXLogic : MonoBehaviour {
 			newItemMessage.transform.localScale = Vector3.Lerp(Vector3.one, Vector3.one*.4f, t);
 		}
 		
-		float b = 0;
-		newItemBGRight.alpha = b;
-		newItemBGLeft.alpha = b;
+		newItemBGRight.alpha = 0;
+		newItemBGLeft.alpha = 0;
 		
 		newItemBGLeft.enabled = newItemBGRight.enabled = false;
 		newItemLabel.enabled = false;

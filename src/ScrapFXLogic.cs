@@ -44,7 +44,7 @@ public class ScrapFXLogic : MonoBehaviour {
 		particleSystem.Clear();
 		
 		//Set starting position
-		startPosition = new Vector3(startPos.x, startPos.y, startPos.z);
+		startPosition = startPos;
 		thisTransform.localPosition = startPosition;
 		
 		//Trigger the beginning of this movement sequence

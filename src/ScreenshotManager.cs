@@ -97,10 +97,7 @@ public class ScreenshotManager : MonoBehaviour {
         _tempTex.Release();
         Object.Destroy(_targetTex);
         Object.Destroy(_tempTex);
-
-        byte[] bytes = _newTex.EncodeToPNG();
         Object.Destroy(_newTex);
-        string filename = "Screenshot";
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public class ThrowableFXHandler : MonoBehaviour {
 		}
 		
 		// The impact spawns at the exact destination rather than the last arc position.
-		GameObject impact = Instantiate(Resources.Load("FX/ThrowableImpact") as GameObject, destination, Quaternion.identity) as GameObject;
+		Instantiate(Resources.Load("FX/ThrowableImpact") as GameObject, destination, Quaternion.identity);
 		
 		HeroInstance hero = GameObject.FindGameObjectWithTag("Hero").GetComponent<HeroInstance>();
 		// RequireReceiver: the hero must implement OnAnimationFinished.

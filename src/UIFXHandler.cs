@@ -168,10 +168,6 @@ public class UIFXHandler : MonoBehaviour {
 	}
 	
 	public void CollectItemFromWorldPos(int itemIndex, bool useStarburst, Vector3 startPos) {
-		Transform heroTransform = GameObject.FindGameObjectWithTag("Hero").transform;
-		UIRoot uiRoot = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<UIRoot>();
-		float adjustment = (float)uiRoot.manualHeight/(float)Screen.height;
-		
 		// The passed startPos is replaced by the UI origin, and startAtHero is true, so the flight
 		// starts at the origin.
 		startPos = new Vector3(0,0,-200);
@@ -203,9 +199,6 @@ public class UIFXHandler : MonoBehaviour {
 	}
 	
 	public void UseItem(int itemIndex, Vector3 location, Vector3 scale, GameObject listener) {
-		UIRoot uiRoot = GameObject.FindGameObjectWithTag("UIRoot").GetComponent<UIRoot>();
-		float adjustment = (float)uiRoot.manualHeight/(float)Screen.height;
-			
 		itemUseFX.itemHandler = itemHandler;
 		itemUseFX.itemIndex = itemIndex;
 		itemUseFX.listener = listener;
