@@ -88,14 +88,14 @@ public class PetClonePanelHandler : BaseClonePanelHandler {
             
             // Unlock hints are shown only in English. Other languages hide the description.
             if (Localization.instance.currentLanguage == "English") {
-                this.descriptionLabel.text = Localization.instance.Get(pet.petEnemyInstance.refID + "_unlock_hint"); ; 
+                this.descriptionLabel.text = Localization.instance.Get(pet.petEnemyInstance.refID + "_unlock_hint");
                 this.descriptionLabel.enabled = true;
             }
             else {
                 this.descriptionLabel.enabled = false;
             }
             this.goButtonPanel.alpha = 0.66f;
-            this.goButton.collider.enabled = false;;
+            this.goButton.collider.enabled = false;
         }
 
         // The position is shown 1-based, e.g. "3/12".
