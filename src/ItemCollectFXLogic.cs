@@ -163,7 +163,7 @@ public class ItemCollectFXLogic : MonoBehaviour {
 		// The starburst grows and fades in over 0.2 s.
 		while (t < 1) {
 			yield return null;
-			t += Time.deltaTime/.2f;
+			t += Time.deltaTime/duration;
 		
 			starburstInstance.transform.localScale = Vector3.Lerp(Vector3.zero, starburstScale, t);
 			boneAnim.SetMeshColor(Color.Lerp(new Color(1,1,1,0), Color.white, t));
@@ -182,7 +182,7 @@ public class ItemCollectFXLogic : MonoBehaviour {
 		// Over 0.2 s the starburst swells from 0.75 to 1 while it fades out.
 		while (t < 1) {
 			yield return null;
-			t += Time.deltaTime/.2f;
+			t += Time.deltaTime/duration;
 			
 			starburstInstance.transform.localScale = Vector3.Lerp(starburstScale, Vector3.one, t);
 			newItemLabel.alpha = Mathf.Lerp(1, 0, t);

@@ -78,7 +78,7 @@ public class PetCloneCarouselHandler : BaseCarouselHandler {
         if (this.isMoving) return;
 
         // This reduces to offset < 4. Each move shifts offset by one.
-        if (this.offset + this.clones.Count - 4 < this.clones.Count) {
+        if (this.offset + this.clones.Count - CentreSpot < this.clones.Count) {
             this.StartCoroutine("MoveCarousel", 1);
         }
     }
@@ -87,7 +87,7 @@ public class PetCloneCarouselHandler : BaseCarouselHandler {
         if (this.isMoving) return;
 
         // For example, with 10 clones and offset 0: 1 + 4 < 10, so the carousel moves.
-        if (Mathf.Abs(this.offset - 1) + 4 < this.clones.Count) {
+        if (Mathf.Abs(this.offset - 1) + CentreSpot < this.clones.Count) {
             this.StartCoroutine("MoveCarousel", -1);
         }
     }
