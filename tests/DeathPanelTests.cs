@@ -3,7 +3,7 @@ using Xunit;
 
 public class DeathPanelTests {
 	const string Obit = "Here lies Clone, w1_adj_male w2_name_male, who w3_phrase_male.";
-	static HubScene S;
+	static HubScene scene;
 
 	[Fact]
 	public void SurvivalRun() {
@@ -11,7 +11,7 @@ public class DeathPanelTests {
 		string r = "[FFE97F]New record![-]";
 		Assert.Equal(new[] { "[8FB2FF]12 " + r, "5 ", "[FFBC70]220 " + r, "[8FB2FF]48m²", "Reward for reaching depth 12:", "[B5FFC5]7[-]" },
 			new[] { d.distanceLabel.text, d.cloneLevelLabel.text, d.scrapLabel.text, d.exploredLabel.text, d.distanceRewardLabel.text, d.rewardAmountLabel.text });
-		Assert.Equal((7, 12, 7, true), (S.hero.Crystal, PlayerPrefs.GetInt("LastDistanceAchieved"), PlayerPrefs.GetInt("crystals"), PlayerPrefs.HasKey(DataLogManager.SaveFileName)));
+		Assert.Equal((7, 12, 7, true), (scene.hero.Crystal, PlayerPrefs.GetInt("LastDistanceAchieved"), PlayerPrefs.GetInt("crystals"), PlayerPrefs.HasKey(DataLogManager.SaveFileName)));
 		Play.Frames(10);
 		Assert.InRange(d.obitLabel.text.Length, 1, 20);
 		Assert.StartsWith(d.obitLabel.text, Obit);
@@ -29,7 +29,7 @@ public class DeathPanelTests {
 		Play.Seconds(4);
 		Assert.Equal("Here lies Clone, who w3_phrase_male.", d.obitLabel.text);
 		Assert.False(d.rewardPanel.activeSelf || d.distanceRewardLabel.gameObject.activeSelf || d.rewardAmountLabel.gameObject.activeSelf);
-		Assert.Equal(0, S.hero.Crystal);
+		Assert.Equal(0, scene.hero.Crystal);
 		d = Panel(MissionType.Survival, 2, 1);
 		Play.Frames(5);
 		d.gameObject.SendMessage("BackgroundClicked");
@@ -65,9 +65,9 @@ public class DeathPanelTests {
 	});
 
 	static DeathPanelManager Panel(MissionType m, params int[] weights) {
-		S = Play.Scene();
-		S.sceneLoader.missionInfo.missionType = m;
-		HeroInstance h = S.hero;
+		scene = Play.Scene();
+		scene.sceneLoader.missionInfo.missionType = m;
+		HeroInstance h = scene.hero;
 		h.levelDepth = 12; h.level = 5; h.scrap = 340; h.startRunScrap = 120; h.totalTiles = 48; h.crystalReward = 7;
 		h.distanceHighScore = h.scrapHighScore = true;
 		h.classData.gender = "male";

@@ -35,11 +35,11 @@ public class FxTests {
 		Fx();
 		fx.CollectGekkoFromGround(2); fx.CollectCrystal();
 		Play.Frames(11);
-		Assert.Equal("100100", On(fx.gekkoCollectFX) + On(fx.crystalCollectFX));
+		Assert.Equal("100100", ActiveFlags(fx.gekkoCollectFX) + ActiveFlags(fx.crystalCollectFX));
 		Play.Frames(1);
-		Assert.Equal("110110", On(fx.gekkoCollectFX) + On(fx.crystalCollectFX));
+		Assert.Equal("110110", ActiveFlags(fx.gekkoCollectFX) + ActiveFlags(fx.crystalCollectFX));
 		Play.Frames(20);
-		Assert.Equal("110111", On(fx.gekkoCollectFX) + On(fx.crystalCollectFX));
+		Assert.Equal("110111", ActiveFlags(fx.gekkoCollectFX) + ActiveFlags(fx.crystalCollectFX));
 	}
 
 	[Fact]
@@ -219,30 +219,30 @@ public class FxTests {
 		Assert.Equal(new Vector3(x, y, z).ToString(), c.transform.localPosition.ToString());
 	}
 
-	static string On(GameObject[] a) {
+	static string ActiveFlags(GameObject[] a) {
 		string s = "";
 		foreach (var o in a) s += o.activeSelf ? 1 : 0;
 		return s;
 	}
 
-	static T A<T>() where T : Component {
+	static T Hidden<T>() where T : Component {
 		var o = new GameObject(typeof(T).Name);
 		o.transform.parent = ui.transform;
 		o.SetActive(false);
 		return o.AddComponent<T>();
 	}
 
-	static GameObject S<T>() where T : Component {
-		var t = A<T>();
+	static GameObject ParticleFx<T>() where T : Component {
+		var t = Hidden<T>();
 		dynamic s = t;
 		s.particleSystem = t.gameObject.AddComponent<ParticleSystem>();
 		s.destinationObject = dest; s.listener = ear.gameObject; s.duration = 1f;
 		return t.gameObject;
 	}
 
-	static GameObject[] P(int n) {
+	static GameObject[] ScrapFxPool(int n) {
 		var a = new GameObject[n];
-		for (int i = 0; i < n; i++) a[i] = S<ScrapFXLogic>();
+		for (int i = 0; i < n; i++) a[i] = ParticleFx<ScrapFXLogic>();
 		return a;
 	}
 
@@ -263,11 +263,11 @@ public class FxTests {
 		}
 		dest = h.itemList[0].gameObject;
 		dest.transform.localPosition = new Vector3(200, 100, 0);
-		fx.scrapCollectFX = P(2); fx.gekkoCollectFX = P(3); fx.crystalCollectFX = P(3);
-		var g = P(3);
+		fx.scrapCollectFX = ScrapFxPool(2); fx.gekkoCollectFX = ScrapFxPool(3); fx.crystalCollectFX = ScrapFxPool(3);
+		var g = ScrapFxPool(3);
 		fx.strIncreaseFX = g[0]; fx.witsIncreaseFX = g[1]; fx.healthIncreaseFX = g[2];
-		fx.scrapLossFX = S<ScrapLossFXLogic>();
-		var c = A<ItemCollectFXLogic>();
+		fx.scrapLossFX = ParticleFx<ScrapLossFXLogic>();
+		var c = Hidden<ItemCollectFXLogic>();
 		c.sprite = c.gameObject.AddComponent<tk2dSprite>();
 		c.newItemMessage = new GameObject("Banner");
 		c.newItemLabel = Play.Add<UILabel>("Label", c.newItemMessage);
@@ -278,7 +278,7 @@ public class FxTests {
 		Host.MakeAsset(c.starburstPrefab);
 		c.starburstPrefab.AddComponent<SmoothMoves.BoneAnimation>();
 		fx.itemCollectFX = new[] { c };
-		var u = fx.itemUseFX = A<ItemUseFXLogic>();
+		var u = fx.itemUseFX = Hidden<ItemUseFXLogic>();
 		u.sprite = u.gameObject.AddComponent<tk2dSprite>();
 	}
 }

@@ -5,7 +5,7 @@ using Steamworks;
 
 public class MapObjectTests {
 	const string Exit = "Leave this level through the teleporter?";
-	HubScene s; HeroInstance h; TeleportLogic t; TileInstance tile; MapInstance map; Rec ui; UILabel lb; GameObject end; CustomLineRenderer l;
+	HubScene scene; HeroInstance hero; TeleportLogic teleport; TileInstance tile; MapInstance map; Rec ui; UILabel label; GameObject end; CustomLineRenderer line;
 
 	[Fact]
 	public void ExitTeleportAsksThenLoadsLevelAndCounts() {
@@ -13,10 +13,10 @@ public class MapObjectTests {
 		Go();
 		Asked(Exit);
 		Click("OnNoClick");
-		Assert.False(On || Lock);
+		Assert.False(HeroOnTile || Lock);
 		Go();
 		Click("OnYesClick");
-		Assert.True(On && Lock && PlayerPrefs.HasKey("gamePlaySave"));
+		Assert.True(HeroOnTile && Lock && PlayerPrefs.HasKey("gamePlaySave"));
 		Play.Seconds(1.1f);
 		Assert.Equal("L2", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("teleportCounter"));
@@ -31,16 +31,16 @@ public class MapObjectTests {
 	[Fact]
 	public void HubTeleportOffThenAsksForGear() {
 		Tele(true, 0);
-		Assert.Equal("Interactable_TeleporterOff", t.GetComponent<tk2dSprite>().CurrentSprite.name);
+		Assert.Equal("Interactable_TeleporterOff", teleport.GetComponent<tk2dSprite>().CurrentSprite.name);
 		Equip();
 		Go();
-		Assert.False(t.IsActive || On || W.activeSelf);
+		Assert.False(teleport.IsActive || HeroOnTile || QuestionWindow.activeSelf);
 		PlayerPrefs.SetInt("HUBFinished", 1);
-		h.weapon = new ItemInstance();
+		hero.weapon = new ItemInstance();
 		Go();
 		Asked("You have no weapon or armor");
 		Click("OnYesClick");
-		Assert.True(On && ui.n == 1);
+		Assert.True(HeroOnTile && ui.selectorShown == 1);
 	}
 
 	[Fact]
@@ -48,7 +48,7 @@ public class MapObjectTests {
 		Tele(true);
 		Equip();
 		Go();
-		Assert.True(On && ui.n == 1);
+		Assert.True(HeroOnTile && ui.selectorShown == 1);
 		Play.Seconds(1.2f);
 		Assert.Equal("", Application.loadedLevelName);
 	}
@@ -62,19 +62,19 @@ public class MapObjectTests {
 		Go();
 		Play.Frames(3);
 		Assert.StartsWith("This is a teleporter.", tm.messageLabel.text);
-		Assert.False(On);
+		Assert.False(HeroOnTile);
 		tm.SendMessage("OnCloseClick");
 		Play.Frames(1);
-		Assert.True(On);
+		Assert.True(HeroOnTile);
 		Assert.Equal(1, PlayerPrefs.GetInt("finishedTutorialMap"));
 	}
 
 	[Fact]
 	public void FinalTeleporterHiddenUntilEventThenCredits() {
 		Tele(false, 1, true);
-		var g = t.gameObject;
+		var g = teleport.gameObject;
 		Assert.False(g.activeSelf);
-		t.ActivateByEvent();
+		teleport.ActivateByEvent();
 		Assert.True(g.activeSelf);
 		PlayerPrefs.SetInt("gamePlaySave", 4);
 		Go();
@@ -86,7 +86,7 @@ public class MapObjectTests {
 
 	[Fact]
 	public void SpawnerOpensLevelUpForHeroOnly() {
-		s = Play.Scene();
+		scene = Play.Scene();
 		var sp = Play.Add<TrainingSpawner>("Spawner");
 		Play.Frames(1);
 		Assert.True(!sp);
@@ -94,35 +94,35 @@ public class MapObjectTests {
 		sp = Play.Add<TrainingSpawner>("Spawner");
 		var off = Panel();
 		off.gameObject.SetActive(false);
-		sp.OnInteract(s.hero.gameObject);
+		sp.OnInteract(scene.hero.gameObject);
 		var on = Panel();
 		Play.Frames(1);
 		sp.OnInteract(new GameObject("Enemy"));
 		Assert.False(on.window.activeSelf);
-		sp.OnInteract(s.hero.gameObject);
+		sp.OnInteract(scene.hero.gameObject);
 		Assert.True(on.window.activeSelf && !off.window.activeSelf);
 	}
 
 	[Fact]
 	public void QuestionAnswersAndUnlocks() {
-		s = Play.Scene();
+		scene = Play.Scene();
 		var r = Play.Add<Rec>("Src");
-		var dp = s.dailyRewardPanel.gameObject;
+		var dp = scene.dailyRewardPanel.gameObject;
 		foreach (string c in new[] { "OnYesClick", "OnYesClick", "OnNoClick", "OnCloseButtonClick" }) {
-			bool keep = r.a.Count > 0;
+			bool keep = r.answers.Count > 0;
 			dp.SetActive(true);
-			s.uiRootManager.ShowQuestion(r.gameObject, "Ans", "question_exitlevel", keep);
+			scene.uiRootManager.ShowQuestion(r.gameObject, "Answer", "question_exitlevel", keep);
 			Asked(Exit);
 			Assert.False(dp.activeSelf);
 			r.gameObject.SetActive(false);
 			Click(c);
-			Assert.True(r.gameObject.activeSelf && !W.activeSelf);
+			Assert.True(r.gameObject.activeSelf && !QuestionWindow.activeSelf);
 			Assert.Equal(keep && c == "OnYesClick", Lock);
 		}
-		Assert.Equal(new[] { true, true, false, false }, r.a);
-		s.uiRootManager.ShowQuestion(null, "", "question_exitlevel");
+		Assert.Equal(new[] { true, true, false, false }, r.answers);
+		scene.uiRootManager.ShowQuestion(null, "", "question_exitlevel");
 		Click("OnYesClick");
-		Assert.False(W.activeSelf || Lock);
+		Assert.False(QuestionWindow.activeSelf || Lock);
 	}
 
 	[Fact]
@@ -136,7 +136,7 @@ public class MapObjectTests {
 		Is("(42.0, 0.0, -2.0)", dot.localPosition);
 		Assert.Equal(2, Count("Play_ItemRadar"));
 		Assert.Equal(2, Count("BoneAnimation Play"));
-		tile.coordinates = C(20, 0);
+		tile.coordinates = Coord(20, 0);
 		r.StartCoroutine(r.CalculateDirection());
 		Is("(215.0, 0.0, -2.0)", dot.localPosition);
 	}
@@ -145,49 +145,49 @@ public class MapObjectTests {
 	public void RadarWithoutTeleporterShowsMessage() {
 		var r = Radar(true);
 		r.StartCoroutine(r.CalculateDirection());
-		Assert.Equal("No teleporter on this level.", lb.text);
+		Assert.Equal("No teleporter on this level.", label.text);
 		Assert.Equal(0, Count("Play_ItemRadar"));
 	}
 
 	[Fact]
 	public void PathLineDrawsStraightPath() {
 		var p = Path();
-		p.SetPath(new Stack<MapCoordinate>(new[] { C(0, 2), C(0, 1) }), C(0, 0));
-		Assert.Equal(31, l.positions.Count);
-		Is("(0.0, 26.7, -10.0) (0.0, 126.7, -10.0) (0.0, 200.0, -10.0) (0.0, 200.0, -20.0)", l.positions[0], l.positions[8], l.positions[16], end.transform.position);
-		Assert.True(end.activeSelf && p.renderer.enabled && l.widths[30] == 75);
+		p.SetPath(new Stack<MapCoordinate>(new[] { Coord(0, 2), Coord(0, 1) }), Coord(0, 0));
+		Assert.Equal(31, line.positions.Count);
+		Is("(0.0, 26.7, -10.0) (0.0, 126.7, -10.0) (0.0, 200.0, -10.0) (0.0, 200.0, -20.0)", line.positions[0], line.positions[8], line.positions[16], end.transform.position);
+		Assert.True(end.activeSelf && p.renderer.enabled && line.widths[30] == 75);
 	}
 
 	[Fact]
 	public void PathLineCurvesFadesAndHides() {
 		var p = Path();
-		p.SetPath(new Stack<MapCoordinate>(new[] { C(1, 1), C(0, 1) }), C(0, 0));
-		Is("(6.4, 85.6, -10.0) (8.7, 88.6, -10.0) (11.4, 91.3, -10.0) (14.4, 93.6, -10.0) (33.3, 100.0, -10.0)", l.positions.GetRange(8, 5).ToArray());
-		p.SetPath(new Stack<MapCoordinate>(), C(0, 0));
-		Assert.Equal(33, l.positions.Count);
-		p.FadePath(C(1, 1), new Vector3(100, 100, -10));
-		p.FadePath(C(5, 5), Vector3.zero);
-		Assert.True(l.colors[18] == p.startColor && l.colors[19] == p.endColor);
+		p.SetPath(new Stack<MapCoordinate>(new[] { Coord(1, 1), Coord(0, 1) }), Coord(0, 0));
+		Is("(6.4, 85.6, -10.0) (8.7, 88.6, -10.0) (11.4, 91.3, -10.0) (14.4, 93.6, -10.0) (33.3, 100.0, -10.0)", line.positions.GetRange(8, 5).ToArray());
+		p.SetPath(new Stack<MapCoordinate>(), Coord(0, 0));
+		Assert.Equal(33, line.positions.Count);
+		p.FadePath(Coord(1, 1), new Vector3(100, 100, -10));
+		p.FadePath(Coord(5, 5), Vector3.zero);
+		Assert.True(line.colors[18] == p.startColor && line.colors[19] == p.endColor);
 		p.DeactivatePath();
 		Assert.False(end.activeSelf || p.renderer.enabled);
 	}
 
 	[Fact]
 	public void BubbleGrowsAboveTargetAndHides() {
-		s = Play.Scene();
-		s.hero.transform.position = new Vector3(100, 0, 0);
-		var d = HubScene.Child<DialogueHandler>(s.uiRootManager.gameObject, "Bubble");
+		scene = Play.Scene();
+		scene.hero.transform.position = new Vector3(100, 0, 0);
+		var d = HubScene.Child<DialogueHandler>(scene.uiRootManager.gameObject, "Bubble");
 		var g = d.gameObject;
 		g.AddComponent<UIPanel>();
-		lb = HubScene.Child<UILabel>(g, "Text");
-		lb.gameObject.AddComponent<UILocalize>();
+		label = HubScene.Child<UILabel>(g, "Text");
+		label.gameObject.AddComponent<UILocalize>();
 		d.targetTransform = new GameObject("Npc").transform;
 		d.targetTransform.position = new Vector3(300, 100, 0);
 		g.SetActive(false);
 		foreach (bool click in new[] { false, true }) {
-			lb.text = "";
+			label.text = "";
 			d.ShowText("question_exitlevel");
-			Assert.Equal(Exit, lb.text);
+			Assert.Equal(Exit, label.text);
 			Play.Frames(3);
 			Assert.InRange(d.transform.localScale.y, 0.1f, 0.9f);
 			Play.Seconds(0.1f);
@@ -199,24 +199,24 @@ public class MapObjectTests {
 		}
 	}
 
-	GameObject W => s.questionPanel.questionWindow;
-	bool On => h.location == tile.coordinates;
-	bool Lock => s.sceneLoader.TurnHandler.lockTurn;
-	void Go() => t.OnInteract(h.gameObject);
-	void Click(string m) => s.questionPanel.SendMessage(m);
-	void Equip() => h.weapon.itemData = h.armor.itemData = new ItemData();
+	GameObject QuestionWindow => scene.questionPanel.questionWindow;
+	bool HeroOnTile => hero.location == tile.coordinates;
+	bool Lock => scene.sceneLoader.TurnHandler.lockTurn;
+	void Go() => teleport.OnInteract(hero.gameObject);
+	void Click(string m) => scene.questionPanel.SendMessage(m);
+	void Equip() => hero.weapon.itemData = hero.armor.itemData = new ItemData();
 	static int Count(string m) => Debug.messages.FindAll(x => x.Contains(m)).Count;
 	static void Is(string e, params Vector3[] v) => Assert.Equal(e, string.Join(" ", v));
 
 	void Asked(string q) {
-		Assert.True(W.activeSelf && Lock);
-		Assert.StartsWith(q, s.questionPanel.questionLabel.text);
+		Assert.True(QuestionWindow.activeSelf && Lock);
+		Assert.StartsWith(q, scene.questionPanel.questionLabel.text);
 	}
 
-	static MapCoordinate C(int x, int y) => new MapCoordinate(x, y);
+	static MapCoordinate Coord(int x, int y) => new MapCoordinate(x, y);
 
 	GameObject Map() {
-		s = Play.Scene();
+		scene = Play.Scene();
 		GameObject m = HubScene.Tagged("Map", "Map");
 		m.AddComponent<MapRenderer>();
 		map = m.AddComponent<MapInstance>();
@@ -226,22 +226,22 @@ public class MapObjectTests {
 	// teleport to "L2" on tile (3,0), hero at (0,0)
 	void Tele(bool hub, int hubDone = 1, bool final = false) {
 		var m = Map();
-		h = s.hero;
-		s.sceneLoader.HUBMap = h.HUBMap = hub;
-		h.location = C(0, 0);
+		hero = scene.hero;
+		scene.sceneLoader.HUBMap = hero.HUBMap = hub;
+		hero.location = Coord(0, 0);
 		PlayerPrefs.SetInt("HUBFinished", hubDone);
 		SteamUserStats.achievements.Clear();
-		ui = s.uiRootManager.gameObject.AddComponent<Rec>();
+		ui = scene.uiRootManager.gameObject.AddComponent<Rec>();
 		tile = HubScene.Child<TileInstance>(m, "Tile");
-		tile.coordinates = C(3, 0);
+		tile.coordinates = Coord(3, 0);
 		GameObject g = map.teleporter = new GameObject("Teleport");
 		g.SetActive(false);
 		g.transform.parent = tile.transform;
 		g.AddComponent<PlaceableObjectInstance>().tile = tile;
 		g.AddComponent<tk2dSprite>();
-		t = g.AddComponent<TeleportLogic>();
-		t.levelToLoad = "L2";
-		t.isFinalTeleporter = final;
+		teleport = g.AddComponent<TeleportLogic>();
+		teleport.levelToLoad = "L2";
+		teleport.isFinalTeleporter = final;
 		g.SetActive(true);
 		Play.Frames(1);
 	}
@@ -256,7 +256,7 @@ public class MapObjectTests {
 	Radar Radar(bool none = false) {
 		Tele(false);
 		if (none) map.teleporter = null;
-		lb = s.uiRootManager.messageLabel;
+		label = scene.uiRootManager.messageLabel;
 		var r = Play.Add<Radar>("Radar", new GameObject("Hud"));
 		Host.MakeAsset(r.radarPrefab = new GameObject("Sweep"));
 		Host.MakeAsset(r.radarDotPrefab = new GameObject("Dot"));
@@ -269,7 +269,7 @@ public class MapObjectTests {
 		Map();
 		var p = Play.Add<PathRenderer>("Path");
 		var g = p.gameObject;
-		l = g.AddComponent<CustomLineRenderer>();
+		line = g.AddComponent<CustomLineRenderer>();
 		g.AddComponent<Renderer>().enabled = false;
 		end = new GameObject("LineEndObject");
 		end.transform.parent = p.transform;
@@ -280,9 +280,9 @@ public class MapObjectTests {
 	}
 
 	public class Rec : MonoBehaviour {
-		public int n;
-		public List<bool> a = new List<bool>();
-		void ShowMissionSelector() => n++;
-		void Ans(bool b) => a.Add(b);
+		public int selectorShown;
+		public List<bool> answers = new List<bool>();
+		void ShowMissionSelector() => selectorShown++;
+		void Answer(bool b) => answers.Add(b);
 	}
 }
