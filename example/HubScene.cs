@@ -17,62 +17,62 @@ public class HubScene {
 	public UILabel goldLabel, gekkoLabel, fateLabel;
 
 	public static HubScene Build() {
-		HubScene s = new HubScene();
+		HubScene scene = new HubScene();
 
 		GameObject loader = Tagged("SceneLoader", "SceneLoader");
-		s.sceneLoader = loader.AddComponent<SceneLoader>();
+		scene.sceneLoader = loader.AddComponent<SceneLoader>();
 		loader.AddComponent<TurnHandler>();
 		loader.AddComponent<EventHandler>();
 		loader.AddComponent<ScreenshotManager>();
-		s.sceneLoader.HUBMap = true;
+		scene.sceneLoader.HUBMap = true;
 
 		GameObject heroObject = Tagged("Hero", "Hero");
-		s.hero = heroObject.AddComponent<HeroInstance>();
-		s.hero.HUBMap = true;
-		s.hero.heroName = "Clone";
+		scene.hero = heroObject.AddComponent<HeroInstance>();
+		scene.hero.HUBMap = true;
+		scene.hero.heroName = "Clone";
 
 		GameObject uiRoot = Tagged("UIRoot", "UIRoot");
 		uiRoot.AddComponent<UIRoot>();
-		s.uiRootManager = uiRoot.AddComponent<UIRootManager>();
+		scene.uiRootManager = uiRoot.AddComponent<UIRootManager>();
 
-		s.questionPanel = Child<QuestionPanelHandler>(uiRoot, "Question Panel");
-		s.questionPanel.questionWindow = Child<UISprite>(s.questionPanel.gameObject, "Window").gameObject;
-		s.questionPanel.questionLabel = Child<UILabel>(s.questionPanel.questionWindow, "Label");
-		s.questionPanel.questionWindow.SetActive(false);
-		s.uiRootManager.questionPanel = s.questionPanel;
+		scene.questionPanel = Child<QuestionPanelHandler>(uiRoot, "Question Panel");
+		scene.questionPanel.questionWindow = Child<UISprite>(scene.questionPanel.gameObject, "Window").gameObject;
+		scene.questionPanel.questionLabel = Child<UILabel>(scene.questionPanel.questionWindow, "Label");
+		scene.questionPanel.questionWindow.SetActive(false);
+		scene.uiRootManager.questionPanel = scene.questionPanel;
 
-		s.dailyRewardPanel = Child<DailyRewardPanelHandler>(uiRoot, "Daily Reward Panel");
-		s.dailyRewardPanel.crystalLabel = Child<UILabel>(s.dailyRewardPanel.gameObject, "Crystals");
-		s.dailyRewardPanel.itemSlot = Child<UIInventoryItem>(s.dailyRewardPanel.gameObject, "Item");
-		s.dailyRewardPanel.itemSlot.sprite = Child<tk2dSprite>(s.dailyRewardPanel.itemSlot.gameObject, "icon");
-		s.dailyRewardPanel.gameObject.SetActive(false);
-		s.uiRootManager.dailyRewardPanel = s.dailyRewardPanel.gameObject;
-		s.uiRootManager.nonEssentialWindows = new GameObject[] { s.dailyRewardPanel.gameObject };
+		scene.dailyRewardPanel = Child<DailyRewardPanelHandler>(uiRoot, "Daily Reward Panel");
+		scene.dailyRewardPanel.crystalLabel = Child<UILabel>(scene.dailyRewardPanel.gameObject, "Crystals");
+		scene.dailyRewardPanel.itemSlot = Child<UIInventoryItem>(scene.dailyRewardPanel.gameObject, "Item");
+		scene.dailyRewardPanel.itemSlot.sprite = Child<tk2dSprite>(scene.dailyRewardPanel.itemSlot.gameObject, "icon");
+		scene.dailyRewardPanel.gameObject.SetActive(false);
+		scene.uiRootManager.dailyRewardPanel = scene.dailyRewardPanel.gameObject;
+		scene.uiRootManager.nonEssentialWindows = new GameObject[] { scene.dailyRewardPanel.gameObject };
 
-		s.uiRootManager.messageLabel = Child<UILabel>(uiRoot, "Message Label");
-		s.uiRootManager.messageLabel.gameObject.SetActive(false);
-		s.goldLabel = Child<UILabel>(uiRoot, "Scrap Label");
-		s.goldLabel.gameObject.AddComponent<GoldListener>();
-		s.gekkoLabel = Child<UILabel>(uiRoot, "Gekko Label");
-		s.gekkoLabel.gameObject.AddComponent<GekkoListener>();
-		s.fateLabel = Child<UILabel>(uiRoot, "Fate Label");
-		s.fateLabel.gameObject.AddComponent<FateListener>();
+		scene.uiRootManager.messageLabel = Child<UILabel>(uiRoot, "Message Label");
+		scene.uiRootManager.messageLabel.gameObject.SetActive(false);
+		scene.goldLabel = Child<UILabel>(uiRoot, "Scrap Label");
+		scene.goldLabel.gameObject.AddComponent<GoldListener>();
+		scene.gekkoLabel = Child<UILabel>(uiRoot, "Gekko Label");
+		scene.gekkoLabel.gameObject.AddComponent<GekkoListener>();
+		scene.fateLabel = Child<UILabel>(uiRoot, "Fate Label");
+		scene.fateLabel.gameObject.AddComponent<FateListener>();
 
-		s.metaGameData = Tagged("MetaGameData", "MetaGameData").AddComponent<MetaGameData>();
+		scene.metaGameData = Tagged("MetaGameData", "MetaGameData").AddComponent<MetaGameData>();
 
 		GameObject social = Tagged("SocialPlatformManager", "SocialPlatformManager");
 		social.AddComponent<SteamManager>();
-		s.socialPlatformManager = social.AddComponent<SocialPlatformManager>();
+		scene.socialPlatformManager = social.AddComponent<SocialPlatformManager>();
 
 		GameObject daily = new GameObject("DailyRewardManager");
 		daily.AddComponent<ServerTimeChecker>();
-		s.dailyRewardManager = daily.AddComponent<DailyRewardManager>();
-		s.dailyRewardManager.sceneLoader = s.sceneLoader;
-		s.dailyRewardManager.crystalRewards = new int[] { 5, 10, 15 };
-		s.dailyRewardManager.rewardLootTable = new LootTable();
-		s.dailyRewardManager.rewardLootTable.elements.Add(new InventionTableElement(new ItemData { refID = "medkit", spriteName = "Medkit" }, 3));
-		s.dailyRewardManager.rewardLootTable.elements.Add(new InventionTableElement(new ItemData { refID = "scrapmagnet", spriteName = "ScrapMagnet" }, 1));
-		return s;
+		scene.dailyRewardManager = daily.AddComponent<DailyRewardManager>();
+		scene.dailyRewardManager.sceneLoader = scene.sceneLoader;
+		scene.dailyRewardManager.crystalRewards = new int[] { 5, 10, 15 };
+		scene.dailyRewardManager.rewardLootTable = new LootTable();
+		scene.dailyRewardManager.rewardLootTable.elements.Add(new InventionTableElement(new ItemData { refID = "medkit", spriteName = "Medkit" }, 3));
+		scene.dailyRewardManager.rewardLootTable.elements.Add(new InventionTableElement(new ItemData { refID = "scrapmagnet", spriteName = "ScrapMagnet" }, 1));
+		return scene;
 	}
 
 	public static GameObject Tagged(string name, string tag) {
