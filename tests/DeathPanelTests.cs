@@ -76,9 +76,9 @@ public class DeathPanelTests {
 		var d = Play.Add<DeathPanelManager>("Death");
 		GameObject p = d.gameObject;
 		foreach (var f in typeof(DeathPanelManager).GetFields())
-			if (f.FieldType == typeof(GameObject)) f.SetValue(d, Obj(f.Name, p));
-			else if (f.FieldType.IsSubclassOf(typeof(UIWidget))) f.SetValue(d, Obj(f.Name, p).AddComponent(f.FieldType));
-		d.rewardPanel = Obj("RewardWindow", Obj("BottomRightAnchor", p));
+			if (f.FieldType == typeof(GameObject)) f.SetValue(d, Play.Child(f.Name, p));
+			else if (f.FieldType.IsSubclassOf(typeof(UIWidget))) f.SetValue(d, Play.Child(f.Name, p).AddComponent(f.FieldType));
+		d.rewardPanel = Play.Child("RewardWindow", Play.Child("BottomRightAnchor", p));
 		var ts = Play.Add<TweenScale>("GlowParent", d.rewardPanel);
 		ts.to = 2 * Vector3.one; ts.eventReceiver = p; ts.callWhenFinished = "OnStop";
 		Play.Add<UISprite>("GlowSprite", ts.gameObject).gameObject.AddComponent<TweenAlpha>().from = 0;
@@ -88,11 +88,5 @@ public class DeathPanelTests {
 		d.recordParent.SetActive(false);
 		d.SetupDeathPanel();
 		return d;
-	}
-
-	static GameObject Obj(string n, GameObject p) {
-		var g = new GameObject(n);
-		g.transform.parent = p.transform;
-		return g;
 	}
 }

@@ -118,21 +118,21 @@ public class EventPopupTests {
 		hero.weapon.itemData = new ItemData { strBonus = 2, fateBonus = 1 };
 		hero.armor.itemData = new ItemData { witsBonus = 1 };
 		popup = Play.Add<EventWindowsHandler>("Popup", sc.uiRootManager.gameObject);
-		GameObject c = popup.windowsContainer = Child(popup.gameObject, "Windows");
-		popup.bg = Child(c, "Bg");
-		GameObject q = popup.questionObject = Child(c, "Question");
+		GameObject c = popup.windowsContainer = Play.Child("Windows", popup.gameObject);
+		popup.bg = Play.Child("Bg", c);
+		GameObject q = popup.questionObject = Play.Child("Question", c);
 		popup.questionTitle = Label(q, true); popup.questionText = Label(q, true); popup.option1Label = Label(q, true); popup.option2Label = Label(q, true);
-		GameObject t = popup.testObject = Child(c, "Test");
+		GameObject t = popup.testObject = Play.Child("Test", c);
 		popup.testTitle = Label(t); popup.plusLabel = Label(t); popup.totalLabel = Label(t); popup.totalDescLabel = Label(t);
-		popup.skillObject = Child(t, "Skill");
+		popup.skillObject = Play.Child("Skill", t);
 		popup.skillObject.transform.localPosition = new Vector3(-60, 0, 0);
 		popup.skillIcon = Play.Add<UISprite>("Icon", popup.skillObject);
 		popup.skillLabel = Label(popup.skillObject);
-		popup.fateObject = Child(t, "Fate");
+		popup.fateObject = Play.Child("Fate", t);
 		popup.fateObject.transform.localPosition = new Vector3(60, 0, 0);
 		popup.fateIcon = Play.Add<UISprite>("Icon", popup.fateObject);
 		popup.fateLabels = new[] { Label(popup.fateObject), Label(popup.fateObject), Label(popup.fateObject) };
-		GameObject res = popup.resultsObject = Child(c, "Results");
+		GameObject res = popup.resultsObject = Play.Child("Results", c);
 		popup.resultsTitle = Label(res, true); popup.resultsDescription = Label(res, true);
 		popup.rewardObjects = new UIInventoryItem[4];
 		for (int n = 0; n < 4; n++) {
@@ -160,12 +160,6 @@ public class EventPopupTests {
 		foreach (EventOption o in new[] { e.option1, e.option2 }) { o.statCheckType = stat; o.difficulty = diff; }
 		eventHandler = sc.sceneLoader.EventHandler;
 		eventHandler.StartEvent(e);
-	}
-
-	static GameObject Child(GameObject parent, string name) {
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent.transform;
-		return g;
 	}
 
 	static UILabel Label(GameObject parent, bool localized = false) {

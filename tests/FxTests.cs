@@ -226,8 +226,7 @@ public class FxTests {
 	}
 
 	static T Hidden<T>() where T : Component {
-		var o = new GameObject(typeof(T).Name);
-		o.transform.parent = ui.transform;
+		var o = Play.Child(typeof(T).Name, ui);
 		o.SetActive(false);
 		return o.AddComponent<T>();
 	}

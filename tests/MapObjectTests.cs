@@ -271,8 +271,7 @@ public class MapObjectTests {
 		var g = p.gameObject;
 		line = g.AddComponent<CustomLineRenderer>();
 		g.AddComponent<Renderer>().enabled = false;
-		end = new GameObject("LineEndObject");
-		end.transform.parent = p.transform;
+		end = Play.Child("LineEndObject", p.gameObject);
 		end.AddComponent<Renderer>();
 		end.SetActive(false);
 		p.Init();

@@ -130,8 +130,7 @@ public class PetCloneTests {
 		}
 		var pc = Asset("PetClone").AddComponent<PetClone>();
 		pc.cloneSprite = Play.Add<UISprite>("Sprite", pc.gameObject);
-		window = new GameObject("Window");
-		window.transform.parent = scene.uiRootManager.transform;
+		window = Play.Child("Window", scene.uiRootManager.gameObject);
 		panel = Play.Add<PetClonePanelHandler>("Panel", Play.Add<UIPanel>("Anchor", window).gameObject);
 		var p = panel.gameObject;
 		Play.Add<UIWidget>("Origin", p).transform.localPosition = new Vector3(30, 40, 0);

@@ -19,9 +19,13 @@ public static class Play {
 	}
 
 	public static T Add<T>(string name, GameObject parent = null) where T : Component {
+		return Child(name, parent).AddComponent<T>();
+	}
+
+	public static GameObject Child(string name, GameObject parent) {
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
+		return go;
 	}
 
 	public static bool Logged(string text) {
