@@ -56,7 +56,7 @@ public class ScrapLossFXLogic : MonoBehaviour {
 			
 			// Recomputed each frame from destinationObject's current position, in UIRoot units like
 			// the start.
-			endPosition = destinationObject.transform.position/GameObject.FindGameObjectWithTag("UIRoot").transform.localScale.x - new Vector3(0,1000,0);
+			endPosition = UIRootManager.GetScreenPos(destinationObject) - new Vector3(0,1000,0);
 			
 			thisTransform.localPosition = Vector3.Lerp(startPosition, endPosition, t);
 		} else {
