@@ -20,7 +20,6 @@ public abstract class UITweener : MonoBehaviour {
 	}
 
 	protected void Update () {
-		if (!enabled) return;
 		float step = duration > 0f ? Time.deltaTime / duration : 1f;
 		factor = Math.Clamp(factor + (forward ? step : -step), 0f, 1f);
 		OnUpdate(factor);
